@@ -1,0 +1,141 @@
+using brirelio.Models;
+using System;
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.Linq;
+
+using System.Web;
+using System.Web.Mvc;
+
+namespace brirelio.Controllers
+{
+    public class AccountController : Controller
+    {
+       // GET: Account
+
+
+        AccountInterface accint;
+        public  AccountController(AccountInterface a)
+        {
+            accint = a;
+        }
+        public ActionResult login()
+        {
+            return View();
+        }
+        public ActionResult loginn(customer c)
+        {
+            bool f = accint.logincheck(c);
+            if(f==true)
+            {
+                mydbEntities2 db = new mydbEntities2();
+               var nn= db.customers.First(x => x.username == c.username);
+
+                Session.Add("emailuser",  c.username);
+                Session.Add("uid",  nn.CId);
+                Session.Add("email",  null);
+                Session.Add("userid",null);
+                Session.Add("cusid",nn.CId);
+                return RedirectToAction("GoHome");
+            }
+            else
+            {
+                
+                return RedirectToAction("login");
+                
+                
+            }
+
+        }
+
+
+        public ActionResult GoHome()
+        {
+            object a = Session["emailuser"];
+            if (a != null)
+            {
+                return View();
+            }
+            else
+            {
+                return View("~/Views/Home/index.cshtml");
+            }
+            
+
+        }
+
+        public JsonResult CheckUserName()
+        {
+            
+            mydbEntities2 db = new mydbEntities2();
+            DbSet<admin> ss = db.admins;
+            DbSet<customer> ss1 = db.customers;
+            string sf = Request["email"];
+            List<customer> aa = ss1.ToList();
+            foreach (customer c in aa)
+            {
+                if (c.email.Equals(sf))
+                {
+
+
+                    return Json(false, JsonRequestBehavior.AllowGet);
+                }
+            }
+            return Json(true, JsonRequestBehavior.AllowGet);
+
+        }
+
+        public ActionResult signupcheck(customer c)
+        {
+            accint.savesignup(c);
+
+            return RedirectToAction("login");
+
+        }
+        public ActionResult signup()
+        {
+            return View();
+        }
+
+        public ActionResult adminsignUp(admin a)
+        {
+            accint.saveadmin(a);
+            return RedirectToAction("index", "Home");
+
+        }
+
+        public ActionResult Addadmin()
+        {
+            return View();
+        }
+
+        public ActionResult Index()
+        {
+            return View();
+        }
+
+        public ActionResult logout()
+        {
+            mydbEntities2 db = new mydbEntities2();
+            DbSet<order> ss = db.orders;
+            foreach(order o in ss)
+            {
+                db.orders.Remove(o);
+            }
+            db.SaveChanges();
+
+
+            System.Web.Security.FormsAuthentication.SignOut();
+
+            Session["emailuser"] = null;
+            Session["uid"] = null;
+            Session["email"] = null;
+            Session["userid"] = null;
+            Session["cusid"] = null;
+            
+
+            return View("~/Views/Home/index.cshtml");
+        }
+
+    }
+}

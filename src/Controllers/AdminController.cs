@@ -1,0 +1,308 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using System.Data.Entity;
+
+using System.IO;
+using brirelio.Models;
+namespace brirelio.Controllers
+{
+    public class AdminController : Controller
+    {
+        // GET: Admin
+
+        AdminInterface adminint;
+        public AdminController(AdminInterface a)
+        {
+            adminint = a;
+        }
+        public ActionResult Index()
+        {
+            return View();
+        }
+
+        public ActionResult login()
+        {
+            return View();
+        }
+
+        public ActionResult loginn(admin a)
+        {
+            bool bb = adminint.chklogin(a);
+            if (bb == true)
+            {
+                mydbEntities2 db = new mydbEntities2();
+                var aa = db.admins.First(x => x.username == a.username);
+
+                 Session.Add("email", a.username);
+                 Session.Add("userid", aa.AId);
+                 Session.Add("emailuser", null);
+                 Session.Add("uid", null);
+
+                 return RedirectToAction("index");
+            }
+
+                return RedirectToAction("login");
+
+        }
+        public ActionResult viewallproducts()
+        {
+            object a = Session["email"];
+            object id = Session["userid"];
+
+            if (a != null)
+            {
+                ViewBag.X = adminint.showproducts();
+                return View();
+            }
+            else
+            {
+                return View("~/Views/Home/index.cshtml");
+
+            }
+
+        }
+
+        public ActionResult DelProducts()
+        {
+            object a = Session["email"];
+            object id = Session["userid"];
+
+            if (a != null)
+            {
+                mydbEntities2 db = new mydbEntities2();
+                DbSet<product> ss = db.products;
+                List<product> aa = ss.ToList();
+                return View(aa);
+            }
+            else
+            {
+                return View("~/Views/Home/index.cshtml");
+
+            }
+
+        }
+        public ActionResult UPdateProducts()
+        {
+            object a = Session["email"];
+            object id = Session["userid"];
+
+            if (a != null)
+            {
+                mydbEntities2 db = new mydbEntities2();
+                DbSet<product> ss = db.products;
+                List<product> aa = ss.ToList();
+                return View(aa);
+            }
+            else
+            {
+                return View("~/Views/Home/index.cshtml");
+
+            }
+
+        }
+
+        public ActionResult saveprod(HttpPostedFileBase file)
+        {
+            mydbEntities2 db = new mydbEntities2();
+            product p = new product();
+
+            string pp = Request["productname"];
+            p.productname = pp;
+            p.quantity = Request["quantity"];
+            p.price = Request["price"];
+            p.imagepath = Request["file"];
+            if (file != null && file.ContentLength > 0)
+            {
+                p.imagepath = file.FileName;
+
+                var fileName = Path.GetFileName(file.FileName);
+                var path = Path.Combine(Server.MapPath("~/Uploads/images"), fileName);
+                file.SaveAs(path);
+            }
+
+
+
+            adminint.savepro(p);
+
+            return View("index");
+        }
+        public ActionResult Add_Product()
+        {
+            object a = Session["email"];
+            object id = Session["userid"];
+
+            if (a != null)
+            {
+                return View();
+            }
+            else
+            {
+                return View("~/Views/Home/index.cshtml");
+
+            }
+        }
+       
+        public ActionResult DeleteItem1()
+        {
+            object a = Session["email"];
+            object id = Session["userid"];
+
+            if (a != null)
+            {
+                int d = Convert.ToInt32(Request["id"]);
+                mydbEntities2 dd = new mydbEntities2();
+                product pp = dd.products.Where(x => x.PId == d).SingleOrDefault();
+                dd.products.Remove(pp);
+                dd.SaveChanges();
+
+                return RedirectToAction("index");
+            }
+            else
+            {
+                return View("~/Views/Home/index.cshtml");
+
+            }
+        }
+        
+        public ActionResult Update()
+        {
+            object a = Session["email"];
+            object id = Session["userid"];
+
+            if (a != null)
+            {
+                mydbEntities2 dd = new mydbEntities2();
+                int p = int.Parse(Request["id"]);
+                product pd = dd.products.Where(x => x.PId == p).SingleOrDefault();
+                if (pd == null)
+                {
+                    return HttpNotFound();
+                }
+                ViewBag.X = pd;
+                return View();
+            }
+            else {
+                return View("~/Views/Home/index.cshtml");
+
+            }
+        }
+
+
+        [HttpPost]
+        public ActionResult Update1()
+        {
+             
+            int p =int.Parse( Request["id"]);
+            string name = Request["productname"];
+            string q = Request["quantity"];
+            string price = Request["price"];
+            mydbEntities2 db = new mydbEntities2();
+            product pd = db.products.Where(m => m.PId == p).SingleOrDefault();
+            pd.productname = name;
+            pd.price = price;
+            pd.quantity = q;
+            db.SaveChanges();
+            return RedirectToAction("index");
+        }
+        public ActionResult search()
+        {
+            return View();
+        }
+        
+
+        public  ActionResult Search_Product()
+        {
+            object a = Session["email"];
+            object id = Session["userid"];
+
+            if (a != null)
+            {
+                string searchitem = Request["search"];
+
+                mydbEntities2 db = new mydbEntities2();
+                DbSet<product> p = db.products;
+
+           
+
+
+                List<product> aa = db.products.ToList();
+                List<product> cc = new List<product>();
+                foreach (product cartProduct in aa)
+                {
+                    if (cartProduct.productname.Equals(searchitem))
+
+
+                    {
+                        cc.Add(cartProduct);
+
+                    }
+                }
+                ViewBag.x = cc;
+
+                if (cc.Count == 0)
+                {
+                    return View("NoSearch");
+                }
+                else
+                    return View("SearchAll");
+            }
+            else
+            {
+                return View("~/Views/Home/index.cshtml");
+
+            }
+
+
+
+        }
+
+        public ActionResult SearchAll()
+        {
+            return View();
+        }
+
+        public ActionResult Gallery()
+        {
+            object a = Session["email"];
+            object id = Session["userid"];
+
+            if (a!=null)
+            {
+                ViewBag.X = adminint.showgallery();
+                return View();
+            }
+            else
+            {
+                return View("~/Views/Home/index.cshtml");
+
+            }
+
+
+        }
+
+        public JsonResult searchbyName()
+        {
+
+            mydbEntities2 db = new mydbEntities2();
+            DbSet<admin> ss = db.admins;
+            DbSet<customer> ss1 = db.customers;
+            DbSet<product> ss2 = db.products;
+            List<product> aa = ss2.ToList();
+            string name = Request["productname"];
+
+            foreach (product p in aa)
+            {
+                if (string.Equals(p.productname, name))
+                {
+                   
+
+                    return Json(false, JsonRequestBehavior.AllowGet);
+                }
+            }
+            return Json(true, JsonRequestBehavior.AllowGet);
+        }
+    }
+}
