@@ -1,0 +1,1 @@
+<%@ Application Inherits="brirelio.MvcApplication" Language="C#" %>

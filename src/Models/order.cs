@@ -1,0 +1,10 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace brirelio.Models
+{
+    public class order
+    {
+        [Key]
+        public int OId { get; set; }
+    }
+}
