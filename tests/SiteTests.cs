@@ -1,7 +1,8 @@
+using System.Diagnostics;
 using System.Net;
 using Xunit;
 
-// Drives the site that ./run.sh test serves, with its own session; BRIRELIO_URL comes from there.
+// Drives the site that ./run.sh test serves, with its own session; BRIRELIO_URL and BRIRELIO_DB come from there.
 public class SiteTests
 {
     const string Home = "<h1>brirelio</h1>";
@@ -22,6 +23,24 @@ public class SiteTests
 
     static string Unique() => "n" + Guid.NewGuid().ToString("N")[..8];
 
+    static string Sql(string sql)
+    {
+        var start = new ProcessStartInfo("sqlite3") { RedirectStandardOutput = true };
+        start.ArgumentList.Add(Environment.GetEnvironmentVariable("BRIRELIO_DB")!);
+        start.ArgumentList.Add(sql);
+        using var sqlite = Process.Start(start)!;
+        var output = sqlite.StandardOutput.ReadToEnd().Trim();
+        sqlite.WaitForExit();
+        return output;
+    }
+
+    async Task<string> SignUpAndLogIn()
+    {
+        var name = Unique();
+        await Post("Account/signupcheck", "username", name, "email", name + "@example.com", "password", "pw");
+        return await Post("Account/loginn", "username", name, "password", "pw");
+    }
+
     [Fact]
     public async Task HomePageLinksAndFreeEmail()
     {
@@ -29,5 +48,44 @@ public class SiteTests
         foreach (var link in new[] { "/Account/login", "/Account/signup", "/Admin/login", "/Account/Addadmin" })
             Assert.Contains($"href=\"{link}\"", page);
         Assert.Equal("true", await Get($"Account/CheckUserName?email={Unique()}@example.com"));
+    }
+
+    [Fact]
+    public async Task SignUpThenLogIn()
+    {
+        var name = Unique();
+        Assert.Contains("<h1>Log in</h1>", await Post("Account/signupcheck", "username", name, "email", name + "@example.com", "password", "pw"));
+        Assert.Equal("false", await Get($"Account/CheckUserName?email={name}@example.com"));
+        Assert.Contains("<h1>Log in</h1>", await Post("Account/loginn", "username", name, "password", "wrong"));
+        Assert.Contains($"Welcome, {name}", await Post("Account/loginn", "username", name, "password", "pw"));
+    }
+
+    [Fact]
+    public async Task AddedAdminCanLogIn()
+    {
+        var name = Unique();
+        Assert.Contains(Home, await Post("Account/adminsignUp", "username", name, "password", "pw"));
+        Assert.Contains("<h1>Admin log in</h1>", await Post("Admin/loginn", "username", name, "password", "wrong"));
+        Assert.Contains("<h1>Admin</h1>", await Post("Admin/loginn", "username", name, "password", "pw"));
+    }
+
+    [Fact]
+    public async Task CartAndCheckoutNeedACustomer()
+    {
+        Assert.Contains(Home, await Get("Cart/shoppingcart"));
+        Assert.Contains(Home, await Get("Cart/checkout"));
+        await SignUpAndLogIn();
+        Assert.Contains("<h1>Shopping cart</h1>", await Get("Cart/shoppingcart"));
+        Assert.Contains("<h1>Checkout</h1>", await Get("Cart/checkout"));
+    }
+
+    [Fact]
+    public async Task LogOutEndsSessionAndEmptiesOrders()
+    {
+        await SignUpAndLogIn();
+        Sql("INSERT INTO orders DEFAULT VALUES");
+        Assert.Contains(Home, await Get("Account/logout"));
+        Assert.Contains(Home, await Get("Account/GoHome"));
+        Assert.Equal("0", Sql("SELECT COUNT(*) FROM orders"));
     }
 }
