@@ -1,5 +1,7 @@
 using System.Diagnostics;
 using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 // Drives the site that ./run.sh test serves, with its own session; BRIRELIO_URL and BRIRELIO_DB come from there.
@@ -40,6 +42,28 @@ public class SiteTests
         await Post("Account/signupcheck", "username", name, "email", name + "@example.com", "password", "pw");
         return await Post("Account/loginn", "username", name, "password", "pw");
     }
+
+    async Task<string> LogInAdmin()
+    {
+        var name = Unique();
+        await Post("Account/adminsignUp", "username", name, "password", "pw");
+        return await Post("Admin/loginn", "username", name, "password", "pw");
+    }
+
+    async Task<string> AddProduct()
+    {
+        var name = Unique();
+        await LogInAdmin();
+        await web.PostAsync("Admin/saveprod", new MultipartFormDataContent
+        {
+            { new StringContent(name), "productname" }, { new StringContent("3"), "quantity" }, { new StringContent("9"), "price" },
+            { new ByteArrayContent(Encoding.ASCII.GetBytes("picture")), "file", name + ".png" }
+        });
+        return name;
+    }
+
+    async Task<string> ProductId(string name) =>
+        Regex.Match(await Get("Admin/UPdateProducts"), name + @" <a href=""/Admin/Update\?id=(\d+)""").Groups[1].Value;
 
     [Fact]
     public async Task HomePageLinksAndFreeEmail()
@@ -87,5 +111,49 @@ public class SiteTests
         Assert.Contains(Home, await Get("Account/logout"));
         Assert.Contains(Home, await Get("Account/GoHome"));
         Assert.Equal("0", Sql("SELECT COUNT(*) FROM orders"));
+    }
+
+    [Fact]
+    public async Task AdminPagesNeedAnAdmin()
+    {
+        foreach (var page in new[] { "viewallproducts", "DelProducts", "UPdateProducts", "Add_Product", "DeleteItem1?id=1", "Update?id=1", "Search_Product", "Gallery" })
+            Assert.Contains(Home, await Get("Admin/" + page));
+    }
+
+    [Fact]
+    public async Task AddProductWithPicture()
+    {
+        var name = await AddProduct();
+        Assert.Contains($"<li>{name}, quantity 3, price 9</li>", await Get("Admin/viewallproducts"));
+        Assert.Contains($"<img src=\"/Uploads/images/{name}.png\"", await Get("Admin/Gallery"));
+        Assert.Equal("picture", await Get($"Uploads/images/{name}.png"));
+        Assert.Equal("false", await Get($"Admin/searchbyName?productname={name}"));
+    }
+
+    [Fact]
+    public async Task SearchByExactName()
+    {
+        var name = await AddProduct();
+        Assert.Contains($"<li>{name}, quantity 3", await Post("Admin/Search_Product", "search", name));
+        Assert.Contains("No product has that name", await Post("Admin/Search_Product", "search", name + "x"));
+    }
+
+    [Fact]
+    public async Task UpdateProduct()
+    {
+        var name = await AddProduct();
+        var id = await ProductId(name);
+        Assert.Contains($"name=\"productname\" value=\"{name}\"", await Get($"Admin/Update?id={id}"));
+        await Post("Admin/Update1", "id", id, "productname", name + "b", "quantity", "4", "price", "10");
+        Assert.Contains($"<li>{name}b, quantity 4, price 10</li>", await Get("Admin/viewallproducts"));
+        Assert.Equal(HttpStatusCode.NotFound, (await web.GetAsync("Admin/Update?id=0")).StatusCode);
+    }
+
+    [Fact]
+    public async Task DeleteProduct()
+    {
+        var name = await AddProduct();
+        await Get($"Admin/DeleteItem1?id={await ProductId(name)}");
+        Assert.DoesNotContain(name, await Get("Admin/DelProducts"));
     }
 }
