@@ -17,6 +17,6 @@ sed "s|FCGI|$FCGI|; s|PORT|$PORT|; s|SITE|$SITE|" nginx.conf > "$RUN/nginx.conf"
 fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FCGI & PIDS=$!
 nginx -p "$RUN" -c "$RUN/nginx.conf" -e "$RUN/error.log" & PIDS="$PIDS $!"
 trap 'kill $PIDS; rm -rf "$RUN"' EXIT
-if [ "$1" != test ]; then echo "Serving http://127.0.0.1:$PORT/"; wait; fi
+if [ "$1" != test ]; then echo "Serving http://127.0.0.1:$PORT/"; wait; exit; fi
 for i in $(seq 120); do curl -sfL -o /dev/null http://127.0.0.1:$PORT/ && break; sleep 1; done
 BRIRELIO_URL=http://127.0.0.1:$PORT/ BRIRELIO_DB=$DB dotnet test tests
