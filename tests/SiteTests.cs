@@ -40,25 +40,29 @@ public class SiteTests
     {
         var name = Unique();
         await Post("Account/signupcheck", "username", name, "email", name + "@example.com", "password", "pw");
-        return await Post("Account/loginn", "username", name, "password", "pw");
+        await Post("Account/loginn", "username", name, "password", "pw");
+        return name;
     }
 
     async Task<string> LogInAdmin()
     {
         var name = Unique();
-        await Post("Account/adminsignUp", "username", name, "password", "pw");
+        Sql($"INSERT INTO admins (username, password) VALUES ('{name}', 'pw')");
         return await Post("Admin/loginn", "username", name, "password", "pw");
     }
+
+    Task<HttpResponseMessage> SaveProduct(string name, string fileName) =>
+        web.PostAsync("Admin/saveprod", new MultipartFormDataContent
+        {
+            { new StringContent(name), "productname" }, { new StringContent("3"), "quantity" }, { new StringContent("9"), "price" },
+            { new ByteArrayContent(Encoding.ASCII.GetBytes("picture")), "file", fileName }
+        });
 
     async Task<string> AddProduct()
     {
         var name = Unique();
         await LogInAdmin();
-        await web.PostAsync("Admin/saveprod", new MultipartFormDataContent
-        {
-            { new StringContent(name), "productname" }, { new StringContent("3"), "quantity" }, { new StringContent("9"), "price" },
-            { new ByteArrayContent(Encoding.ASCII.GetBytes("picture")), "file", name + ".png" }
-        });
+        await SaveProduct(name, name + ".png");
         return name;
     }
 
@@ -82,13 +86,19 @@ public class SiteTests
         Assert.Equal("false", await Get($"Account/CheckUserName?email={name}@example.com"));
         Assert.Contains("<h1>Log in</h1>", await Post("Account/loginn", "username", name, "password", "wrong"));
         Assert.Contains($"Welcome, {name}", await Post("Account/loginn", "username", name, "password", "pw"));
+        await Post("Account/signupcheck", "username", name + "b", "email", "", "password", "pw");
+        Assert.Equal("true", await Get($"Account/CheckUserName?email={name}b@example.com"));
     }
 
     [Fact]
-    public async Task AddedAdminCanLogIn()
+    public async Task AdminAddsAdminWhoCanLogIn()
     {
         var name = Unique();
+        await LogInAdmin();
         Assert.Contains(Home, await Post("Account/adminsignUp", "username", name, "password", "pw"));
+        await Get("Account/logout");
+        await Post("Account/adminsignUp", "username", name + "b", "password", "pw");
+        Assert.Contains("<h1>Admin log in</h1>", await Post("Admin/loginn", "username", name + "b", "password", "pw"));
         Assert.Contains("<h1>Admin log in</h1>", await Post("Admin/loginn", "username", name, "password", "wrong"));
         Assert.Contains("<h1>Admin</h1>", await Post("Admin/loginn", "username", name, "password", "pw"));
     }
@@ -104,13 +114,14 @@ public class SiteTests
     }
 
     [Fact]
-    public async Task LogOutEndsSessionAndEmptiesOrders()
+    public async Task LogOutEndsSessionAndEmptiesOwnOrders()
     {
-        await SignUpAndLogIn();
-        Sql("INSERT INTO orders DEFAULT VALUES");
+        var name = await SignUpAndLogIn();
+        Sql($"INSERT INTO orders (CId) SELECT CId FROM customers WHERE username = '{name}'; INSERT INTO orders (CId) VALUES (0)");
         Assert.Contains(Home, await Get("Account/logout"));
         Assert.Contains(Home, await Get("Account/GoHome"));
-        Assert.Equal("0", Sql("SELECT COUNT(*) FROM orders"));
+        Assert.Equal("0", Sql($"SELECT COUNT(*) FROM orders JOIN customers USING (CId) WHERE username = '{name}'"));
+        Assert.Equal("1", Sql("SELECT COUNT(*) FROM orders WHERE CId = 0"));
     }
 
     [Fact]
@@ -128,6 +139,11 @@ public class SiteTests
         Assert.Contains($"<img src=\"/Uploads/images/{name}.png\"", await Get("Admin/Gallery"));
         Assert.Equal("picture", await Get($"Uploads/images/{name}.png"));
         Assert.Equal("false", await Get($"Admin/searchbyName?productname={name}"));
+        await SaveProduct(name + "b", name + "b.html");
+        await Get("Account/logout");
+        await SaveProduct(name + "c", name + "c.png");
+        Assert.Equal("0", Sql($"SELECT COUNT(*) FROM products WHERE productname IN ('{name}b', '{name}c')"));
+        Assert.Equal(HttpStatusCode.NotFound, (await web.GetAsync($"Uploads/images/{name}b.html")).StatusCode);
     }
 
     [Fact]
@@ -147,6 +163,9 @@ public class SiteTests
         await Post("Admin/Update1", "id", id, "productname", name + "b", "quantity", "4", "price", "10");
         Assert.Contains($"<li>{name}b, quantity 4, price 10</li>", await Get("Admin/viewallproducts"));
         Assert.Equal(HttpStatusCode.NotFound, (await web.GetAsync("Admin/Update?id=0")).StatusCode);
+        await Get("Account/logout");
+        await Post("Admin/Update1", "id", id, "productname", name + "c", "quantity", "4", "price", "10");
+        Assert.Equal(name + "b", Sql($"SELECT productname FROM products WHERE PId = {id}"));
     }
 
     [Fact]

@@ -74,7 +74,7 @@ namespace brirelio.Controllers
             List<customer> aa = ss1.ToList();
             foreach (customer c in aa)
             {
-                if (c.email.Equals(sf))
+                if (string.Equals(c.email, sf))
                 {
 
 
@@ -97,8 +97,18 @@ namespace brirelio.Controllers
             return View();
         }
 
+        // Only a logged-in admin adds admins; the very first admin is added while there is none.
+        bool MayAddAdmin()
+        {
+            return Session["email"] != null || !new mydbEntities2().admins.Any();
+        }
+
         public ActionResult adminsignUp(admin a)
         {
+            if (!MayAddAdmin())
+            {
+                return View("~/Views/Home/index.cshtml");
+            }
             accint.saveadmin(a);
             return RedirectToAction("index", "Home");
 
@@ -106,6 +116,10 @@ namespace brirelio.Controllers
 
         public ActionResult Addadmin()
         {
+            if (!MayAddAdmin())
+            {
+                return View("~/Views/Home/index.cshtml");
+            }
             return View();
         }
 
@@ -118,7 +132,8 @@ namespace brirelio.Controllers
         {
             mydbEntities2 db = new mydbEntities2();
             DbSet<order> ss = db.orders;
-            foreach(order o in ss)
+            int? cusid = (int?)Session["cusid"];
+            foreach(order o in ss.Where(x => x.CId == cusid))
             {
                 db.orders.Remove(o);
             }

@@ -106,6 +106,10 @@ namespace brirelio.Controllers
 
         public ActionResult saveprod(HttpPostedFileBase file)
         {
+            if (Session["email"] == null)
+            {
+                return View("~/Views/Home/index.cshtml");
+            }
             mydbEntities2 db = new mydbEntities2();
             product p = new product();
 
@@ -119,6 +123,11 @@ namespace brirelio.Controllers
                 p.imagepath = file.FileName;
 
                 var fileName = Path.GetFileName(file.FileName);
+                if (!new[] { ".jpg", ".jpeg", ".png", ".gif" }.Contains(Path.GetExtension(fileName).ToLowerInvariant()))
+                {
+                    ViewBag.Error = "The picture must be a .jpg, .jpeg, .png or .gif file.";
+                    return View("Add_Product");
+                }
                 var path = Path.Combine(Server.MapPath("~/Uploads/images"), fileName);
                 file.SaveAs(path);
             }
@@ -155,6 +164,10 @@ namespace brirelio.Controllers
                 int d = Convert.ToInt32(Request["id"]);
                 mydbEntities2 dd = new mydbEntities2();
                 product pp = dd.products.Where(x => x.PId == d).SingleOrDefault();
+                if (pp == null)
+                {
+                    return HttpNotFound();
+                }
                 dd.products.Remove(pp);
                 dd.SaveChanges();
 
@@ -195,12 +208,20 @@ namespace brirelio.Controllers
         public ActionResult Update1()
         {
              
+            if (Session["email"] == null)
+            {
+                return View("~/Views/Home/index.cshtml");
+            }
             int p =int.Parse( Request["id"]);
             string name = Request["productname"];
             string q = Request["quantity"];
             string price = Request["price"];
             mydbEntities2 db = new mydbEntities2();
             product pd = db.products.Where(m => m.PId == p).SingleOrDefault();
+            if (pd == null)
+            {
+                return HttpNotFound();
+            }
             pd.productname = name;
             pd.price = price;
             pd.quantity = q;

@@ -6,5 +6,6 @@ namespace brirelio.Models
     {
         [Key]
         public int OId { get; set; }
+        public int CId { get; set; }
     }
 }
