@@ -44,11 +44,11 @@ public class SiteTests
         return name;
     }
 
-    async Task<string> LogInAdmin()
+    Task<string> LogInAdmin()
     {
         var name = Unique();
         Sql($"INSERT INTO admins (username, password) VALUES ('{name}', 'pw')");
-        return await Post("Admin/loginn", "username", name, "password", "pw");
+        return Post("Admin/loginn", "username", name, "password", "pw");
     }
 
     Task<HttpResponseMessage> SaveProduct(string name, string fileName) =>
