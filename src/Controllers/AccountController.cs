@@ -25,8 +25,7 @@ namespace brirelio.Controllers
         }
         public ActionResult loginn(customer c)
         {
-            bool f = accint.logincheck(c);
-            if(f==true)
+            if(accint.logincheck(c))
             {
                 mydbEntities2 db = new mydbEntities2();
                var nn= db.customers.First(x => x.username == c.username);
@@ -68,10 +67,8 @@ namespace brirelio.Controllers
         {
             
             mydbEntities2 db = new mydbEntities2();
-            DbSet<admin> ss = db.admins;
-            DbSet<customer> ss1 = db.customers;
             string sf = Request["email"];
-            List<customer> aa = ss1.ToList();
+            List<customer> aa = db.customers.ToList();
             foreach (customer c in aa)
             {
                 if (string.Equals(c.email, sf))
@@ -131,9 +128,8 @@ namespace brirelio.Controllers
         public ActionResult logout()
         {
             mydbEntities2 db = new mydbEntities2();
-            DbSet<order> ss = db.orders;
             int? cusid = (int?)Session["cusid"];
-            foreach(order o in ss.Where(x => x.CId == cusid))
+            foreach(order o in db.orders.Where(x => x.CId == cusid))
             {
                 db.orders.Remove(o);
             }

@@ -30,8 +30,7 @@ namespace brirelio.Controllers
 
         public ActionResult loginn(admin a)
         {
-            bool bb = adminint.chklogin(a);
-            if (bb == true)
+            if (adminint.chklogin(a))
             {
                 mydbEntities2 db = new mydbEntities2();
                 var aa = db.admins.First(x => x.username == a.username);
@@ -50,7 +49,6 @@ namespace brirelio.Controllers
         public ActionResult viewallproducts()
         {
             object a = Session["email"];
-            object id = Session["userid"];
 
             if (a != null)
             {
@@ -68,14 +66,11 @@ namespace brirelio.Controllers
         public ActionResult DelProducts()
         {
             object a = Session["email"];
-            object id = Session["userid"];
 
             if (a != null)
             {
                 mydbEntities2 db = new mydbEntities2();
-                DbSet<product> ss = db.products;
-                List<product> aa = ss.ToList();
-                return View(aa);
+                return View(db.products.ToList());
             }
             else
             {
@@ -87,14 +82,11 @@ namespace brirelio.Controllers
         public ActionResult UPdateProducts()
         {
             object a = Session["email"];
-            object id = Session["userid"];
 
             if (a != null)
             {
                 mydbEntities2 db = new mydbEntities2();
-                DbSet<product> ss = db.products;
-                List<product> aa = ss.ToList();
-                return View(aa);
+                return View(db.products.ToList());
             }
             else
             {
@@ -113,8 +105,7 @@ namespace brirelio.Controllers
             mydbEntities2 db = new mydbEntities2();
             product p = new product();
 
-            string pp = Request["productname"];
-            p.productname = pp;
+            p.productname = Request["productname"];
             p.quantity = Request["quantity"];
             p.price = Request["price"];
             p.imagepath = Request["file"];
@@ -141,7 +132,6 @@ namespace brirelio.Controllers
         public ActionResult Add_Product()
         {
             object a = Session["email"];
-            object id = Session["userid"];
 
             if (a != null)
             {
@@ -157,7 +147,6 @@ namespace brirelio.Controllers
         public ActionResult DeleteItem1()
         {
             object a = Session["email"];
-            object id = Session["userid"];
 
             if (a != null)
             {
@@ -183,7 +172,6 @@ namespace brirelio.Controllers
         public ActionResult Update()
         {
             object a = Session["email"];
-            object id = Session["userid"];
 
             if (a != null)
             {
@@ -237,14 +225,12 @@ namespace brirelio.Controllers
         public  ActionResult Search_Product()
         {
             object a = Session["email"];
-            object id = Session["userid"];
 
             if (a != null)
             {
                 string searchitem = Request["search"];
 
                 mydbEntities2 db = new mydbEntities2();
-                DbSet<product> p = db.products;
 
            
 
@@ -288,7 +274,6 @@ namespace brirelio.Controllers
         public ActionResult Gallery()
         {
             object a = Session["email"];
-            object id = Session["userid"];
 
             if (a!=null)
             {
@@ -308,10 +293,7 @@ namespace brirelio.Controllers
         {
 
             mydbEntities2 db = new mydbEntities2();
-            DbSet<admin> ss = db.admins;
-            DbSet<customer> ss1 = db.customers;
-            DbSet<product> ss2 = db.products;
-            List<product> aa = ss2.ToList();
+            List<product> aa = db.products.ToList();
             string name = Request["productname"];
 
             foreach (product p in aa)
