@@ -28,13 +28,13 @@ namespace brirelio.Controllers
             if(accint.logincheck(c))
             {
                 mydbEntities2 db = new mydbEntities2();
-               var nn= db.customers.First(x => x.username == c.username);
+               var user= db.customers.First(x => x.username == c.username);
 
                 Session.Add("emailuser",  c.username);
-                Session.Add("uid",  nn.CId);
+                Session.Add("uid",  user.CId);
                 Session.Add("email",  null);
                 Session.Add("userid",null);
-                Session.Add("cusid",nn.CId);
+                Session.Add("cusid",user.CId);
                 return RedirectToAction("GoHome");
             }
             else
@@ -67,11 +67,11 @@ namespace brirelio.Controllers
         {
             
             mydbEntities2 db = new mydbEntities2();
-            string sf = Request["email"];
+            string email = Request["email"];
             List<customer> aa = db.customers.ToList();
             foreach (customer c in aa)
             {
-                if (string.Equals(c.email, sf))
+                if (string.Equals(c.email, email))
                 {
 
 

@@ -33,10 +33,10 @@ namespace brirelio.Controllers
             if (adminint.chklogin(a))
             {
                 mydbEntities2 db = new mydbEntities2();
-                var aa = db.admins.First(x => x.username == a.username);
+                var user = db.admins.First(x => x.username == a.username);
 
                  Session.Add("email", a.username);
-                 Session.Add("userid", aa.AId);
+                 Session.Add("userid", user.AId);
                  Session.Add("emailuser", null);
                  Session.Add("uid", null);
 
@@ -52,7 +52,7 @@ namespace brirelio.Controllers
 
             if (a != null)
             {
-                ViewBag.X = adminint.showproducts();
+                ViewBag.Products = adminint.showproducts();
                 return View();
             }
             else
@@ -182,7 +182,7 @@ namespace brirelio.Controllers
                 {
                     return HttpNotFound();
                 }
-                ViewBag.X = pd;
+                ViewBag.Product = pd;
                 return View();
             }
             else {
@@ -237,17 +237,17 @@ namespace brirelio.Controllers
 
                 List<product> aa = db.products.ToList();
                 List<product> cc = new List<product>();
-                foreach (product cartProduct in aa)
+                foreach (product p in aa)
                 {
-                    if (cartProduct.productname.Equals(searchitem))
+                    if (p.productname.Equals(searchitem))
 
 
                     {
-                        cc.Add(cartProduct);
+                        cc.Add(p);
 
                     }
                 }
-                ViewBag.x = cc;
+                ViewBag.Products = cc;
 
                 if (cc.Count == 0)
                 {
@@ -277,7 +277,7 @@ namespace brirelio.Controllers
 
             if (a!=null)
             {
-                ViewBag.X = adminint.showgallery();
+                ViewBag.Products = adminint.showgallery();
                 return View();
             }
             else
